@@ -1,0 +1,8 @@
+using UnityEngine;
+using MoreMountains.Tools;
+using MoreMountains.CorgiEngine;
+
+
+public class CharacterJumpMiS : CharacterJump
+{
+} 

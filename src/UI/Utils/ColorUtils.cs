@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+using System.Globalization;
+
+public class ColorUtils {
+    public static String ColorToHex(Color32 color)
+    {
+        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
+        return hex;
+    }
+    
+    public static Color HexToColor(string hex = "ffffff", float alpha = 1.0f)
+    {
+        if (hex == null || hex.Length <= 5) {
+            Debug.Log("<color=red>HexToColor error</color> "+hex);
+            hex = "ffffff";
+        }
+        
+        byte r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
+        byte g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
+        byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
+        byte a = byte.Parse(Mathf.RoundToInt(alpha*255).ToString());
+
+        if (hex.Length > 6) {
+            a = byte.Parse(hex.Substring(6, 2), NumberStyles.HexNumber);
+        }
+
+        Color32 col = new Color32(r, g, b, a);
+        return col;
+    }
+}
