@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using MoreMountains.Tools;
 using MoreMountains.CorgiEngine;
-using MoreMountains.InventoryEngine;
 using UnityEngine.SceneManagement;
 
 public class MISGameManager : MonoBehaviour

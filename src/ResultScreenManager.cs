@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
-using MoreMountains.InventoryEngine;
 using MoreMountains.Tools;
 using UnityEngine.SceneManagement;
 

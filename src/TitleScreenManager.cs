@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
-using MoreMountains.InventoryEngine;
 using MoreMountains.Tools;
 using MoreMountains.Feedbacks;
 

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
+public enum HeartStatus { Locked, Empty, Active }
+
 public class HeartContainer : MonoBehaviour
 {
     public Image image;

@@ -1,5 +1,4 @@
 using MoreMountains.CorgiEngine;
-using MoreMountains.InventoryEngine;
 using UnityEngine;
 
 public class ItemHeart : PickableItem

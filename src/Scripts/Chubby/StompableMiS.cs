@@ -1,6 +1,5 @@
 using UnityEngine;
 using MoreMountains.Tools;
-using MoreMountains.InventoryEngine;
 using MoreMountains.CorgiEngine;
 
 public class StompableMiS : Stompable
