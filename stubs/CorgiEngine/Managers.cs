@@ -40,7 +40,6 @@ namespace MoreMountains.CorgiEngine
             if (_backgroundMusic != null) _backgroundMusic.Stop();
             _backgroundMusic = musicAudioSource;
             _backgroundMusic.volume = MusicVolume;
-            _backgroundMusic.loop = true;
             _backgroundMusic.Play();
         }
 
@@ -52,7 +51,6 @@ namespace MoreMountains.CorgiEngine
             temporaryAudio.transform.position = location;
             var source = temporaryAudio.AddComponent<AudioSource>();
             source.clip = sfx;
-            source.loop = loop;
             source.Play();
             return source;
         }

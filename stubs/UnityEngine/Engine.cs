@@ -75,12 +75,10 @@ namespace UnityEngine
         internal static double scaled, real;
         public static float deltaTime { get; internal set; }
         public static float time => (float)scaled;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
@@ -92,7 +90,7 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) => seconds = time;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         readonly MonoBehaviour owner;
         readonly IEnumerator routine;
