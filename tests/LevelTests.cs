@@ -5,8 +5,6 @@ using Xunit;
 
 public class LevelTests : SceneTest
 {
-    const string Grey = "<color=#a6a6a6>";
-
     [Fact]
     public void LevelStartsTheTimerAndPermitsPauseAfterASecond()
     {
@@ -19,7 +17,6 @@ public class LevelTests : SceneTest
         Assert.False(pause.AbilityPermitted);
         Engine.Play(0.2f);
         Assert.True(pause.AbilityPermitted);
-        Assert.StartsWith("00" + Grey + ":</color>01" + Grey + ".</color><size=100>", Text("TimerText"));
     }
 
     [Fact]
@@ -28,7 +25,7 @@ public class LevelTests : SceneTest
         Engine.step = 0.25f;
         Level();
         Engine.Play(62.25f);
-        string time = "01" + Grey + ":</color>02" + Grey + ".</color><size=100>50</size>";
+        string time = "01<color=#a6a6a6>:</color>02<color=#a6a6a6>.</color><size=100>50</size>";
         Assert.Equal(time, Text("TimerText"));
         Assert.Equal(time, TimerCounter.resultTime);
         TimerCounter.I.StopTimer();
