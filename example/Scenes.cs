@@ -37,7 +37,7 @@ public static class Scenes
         return go;
     }
 
-    public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+    static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
     static void Title()
     {
@@ -47,7 +47,7 @@ public static class Scenes
     }
 
     // The sound manager (one lives on), the scene's music and the version text.
-    public static void Sound()
+    static void Sound()
     {
         var sound = Obj("SoundManager").AddComponent<MISSoundManager>();
         sound.crystalSFX = Clip("crystal", 0.5f);
