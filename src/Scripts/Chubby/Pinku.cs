@@ -140,11 +140,11 @@ public class Pinku : MonoBehaviour
             Chubby.slideKills++;
         }
 
-        GameObject[] poStack = GameObject.FindGameObjectsWithTag("PinkuMom");
+        GameObject[] moms = GameObject.FindGameObjectsWithTag("PinkuMom");
 
-        foreach (GameObject mstack in poStack)
+        foreach (GameObject mom in moms)
         {
-            mstack.GetComponent<PinkuMom>().CheckPinku(this);
+            mom.GetComponent<PinkuMom>().CheckPinku(this);
         }
 
         spriteRenderer.flipY = true;
