@@ -12,7 +12,7 @@ public class ToggleHelper : MonoBehaviour
     
     public static void ToggleAll()
     {
-        helper.RemoveAll(GameObject => GameObject == null);
+        helper.RemoveAll(th => th == null);
         foreach(ToggleHelper th in helper) {
             if(th.allowToggleAll) {
                 th.Toggle();
@@ -21,7 +21,7 @@ public class ToggleHelper : MonoBehaviour
     }
 
     public static void ToggleByName(String id = "default") {
-        helper.RemoveAll(GameObject => GameObject == null);
+        helper.RemoveAll(th => th == null);
         foreach(ToggleHelper th in helper) {
             if(th.id == id) {
                 th.Toggle();
