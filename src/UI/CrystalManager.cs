@@ -40,11 +40,11 @@ public class CrystalManager : MonoBehaviour
     }
 
     private void UpdateCrystals() {
-        var temp = crystalsFound.ToString();
+        var count = crystalsFound.ToString();
         if(crystalsFound < 10) {
-            temp = "0" + temp;
+            count = "0" + count;
         }
-        counter.text = temp + "/" + MAX_CRYSTALS.ToString();
+        counter.text = count + "/" + MAX_CRYSTALS.ToString();
     }
 
     private IEnumerator CollectAni () {
