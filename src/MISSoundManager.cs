@@ -41,16 +41,14 @@ public class MISSoundManager : SoundManager
     private System.Collections.IEnumerator FadeOut()
     {
         float t = 1;
-        float sv = _backgroundMusic.volume;
-        float a = sv; 
+        float startVolume = _backgroundMusic.volume;
         while(t > 0){
             
             t -= 0.8f * Time.deltaTime;
-            a = Mathf.Lerp(0, sv, t);
-            _backgroundMusic.volume = a;
+            _backgroundMusic.volume = Mathf.Lerp(0, startVolume, t);
             yield return null;
         }
         _backgroundMusic.Stop();
-        _backgroundMusic.volume = sv;
+        _backgroundMusic.volume = startVolume;
     }
 }

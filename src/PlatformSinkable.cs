@@ -28,9 +28,7 @@ public class PlatformSinkable : SurfaceModifier
     {
         edgeCollider = GetComponent<EdgeCollider2D>();
         startLevel = gameObject.transform.localPosition.y-0.1f;
-        var rend = GetComponent<SpriteRenderer>();
-        Bounds bounds = rend.bounds;
-        pivot = bounds.center.x;
+        pivot = GetComponent<SpriteRenderer>().bounds.center.x;
     }
 
     public void Push (float impactY) {

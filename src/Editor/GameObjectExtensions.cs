@@ -13,10 +13,8 @@ public static class GameObjectExtensions {
         Vector3[] vertices = mesh.vertices;
         Color[] colors = new Color[vertices.Length];
 
-        int v = vertices.Length;
-
         if(mesh.colors.Length>0){
-            for(int i=0; i<v; i++) {
+            for(int i=0; i<vertices.Length; i++) {
                 colors[i] = c * mesh.colors[i];
             }
             mesh.colors = colors;
@@ -32,8 +30,7 @@ public static class GameObjectExtensions {
         Mesh mesh = go.GetComponent<MeshFilter>().mesh;
         Vector3[] vertices = mesh.vertices;
         Color[] colors = new Color[vertices.Length];
-        int v = vertices.Length;
-        for(int i=0; i<v; i++) {
+        for(int i=0; i<vertices.Length; i++) {
             colors[i] = c;
         }
         mesh.colors = colors;

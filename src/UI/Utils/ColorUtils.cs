@@ -5,8 +5,7 @@ using System.Globalization;
 public class ColorUtils {
     public static String ColorToHex(Color32 color)
     {
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
     
     public static Color HexToColor(string hex = "ffffff", float alpha = 1.0f)
@@ -25,7 +24,6 @@ public class ColorUtils {
             a = byte.Parse(hex.Substring(6, 2), NumberStyles.HexNumber);
         }
 
-        Color32 col = new Color32(r, g, b, a);
-        return col;
+        return new Color32(r, g, b, a);
     }
 }
