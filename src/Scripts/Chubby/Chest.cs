@@ -1,7 +1,6 @@
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 using System.Collections;
-using System.Security.Cryptography;
 
 using UnityEngine;
 
